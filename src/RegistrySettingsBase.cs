@@ -33,7 +33,7 @@ namespace sliver.Win32
 
     protected string GetString(Scope scope, string name)
     {
-      return GetValue(scope, name).ToString();
+      return GetValue(scope, name)?.ToString();
     }
     protected string GetString(Scope scope, string name, string defaultValue)
     {
@@ -65,7 +65,7 @@ namespace sliver.Win32
     }
     protected void SetValue(Scope scope, string name, object value)
     {
-      RegistryKey rk = GetAppKey(scope);
+      RegistryKey rk = GetAppKey(scope, true);
       rk.SetValue(name, value);
       rk.Close();
     }
@@ -82,7 +82,11 @@ namespace sliver.Win32
     private object GetValue(Scope scope, string name, object defaultValue, bool useDefault) 
     {
       object o;
-      RegistryKey rk = GetAppKey(scope);
+      RegistryKey rk = GetAppKey(scope, false);
+      if(rk == null)
+      {
+        return defaultValue;
+      }
       // The flag keeps a passed null default separate from the no-default overloads.
       if(useDefault)
       {
@@ -97,11 +101,12 @@ namespace sliver.Win32
     }
 
     /// <summary>
-    /// Opens Software with write access and creates the company and application keys if absent, so
-    /// even a read creates them. Machine scope writes under HKEY_LOCAL_MACHINE and can fail without
-    /// rights to write there. The caller owns the returned key and must close it.
+    /// For a write, opens Software with write access and creates the company and application keys if
+    /// absent; machine scope writes under HKEY_LOCAL_MACHINE and can fail without rights to write
+    /// there. For a read, opens the application key read-only and returns null if it is absent. The
+    /// caller owns the returned key and must close it.
     /// </summary>
-    private RegistryKey GetAppKey(Scope scope)
+    private RegistryKey GetAppKey(Scope scope, bool writable)
     {
       // Only the empty string is rejected here; a null name passes this check.
       if(_company == "")
@@ -116,11 +121,17 @@ namespace sliver.Win32
       RegistryKey sub;
       if(scope == Scope.User)
       {
-        sub = Registry.CurrentUser.OpenSubKey("Software", true);
+        sub = Registry.CurrentUser.OpenSubKey("Software", writable);
       }
       else
       {
-        sub = Registry.LocalMachine.OpenSubKey("Software", true);
+        sub = Registry.LocalMachine.OpenSubKey("Software", writable);
+      }
+      if(!writable)
+      {
+        RegistryKey appKey = sub.OpenSubKey(_company + "\\" + _application);
+        sub.Close();
+        return appKey;
       }
       
       RegistryKey coSub = sub.CreateSubKey(_company);

@@ -63,6 +63,8 @@ namespace sliver.Win32
       Assert.Equal(7, _settings.UserInt32("Missing", 7));
       Assert.Equal(3.5, _settings.UserObject("Missing", 3.5));
       Assert.Null(_settings.UserObject("Missing"));
+      Assert.Null(_settings.MachineObject("Missing"));
+      Assert.Null(Registry.LocalMachine.OpenSubKey(@"Software\sliverTests"));
     }
 
     [Fact]
